@@ -328,7 +328,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                     CloseButton = true,
                     MaxWidth = MaxWidth.Medium,
                     FullWidth = true,
-                    DisableBackdropClick = true,
+                    BackdropClick = false,
                     CloseOnEscapeKey = true
                 };
 

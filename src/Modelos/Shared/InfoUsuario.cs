@@ -1,0 +1,8 @@
+namespace Shared.Modelos;
+
+/// <summary>
+/// The signed-in user's data that TokenService keeps.
+/// </summary>
+public class InfoUsuario
+{
+}
