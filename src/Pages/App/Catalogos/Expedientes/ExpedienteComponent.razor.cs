@@ -370,11 +370,11 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                     foreach (var oDoc in documentosFiltro.OrderBy(x => x.Nombre))
                     {
                         tabs.OpenComponent<MudTabPanel>(0);
-                        // Required document types show a warning dot on their tab; a null badge
-                        // shows none.
+                        // Required document types show a warning dot on their tab; MudBlazor 7
+                        // shows a dot whenever BadgeDot is set, so only required types set it.
                         tabs.AddAttribute(1, "BadgeData", (object?)(oDoc.EsRequerido ? "!" : null));
                         tabs.AddAttribute(2, "BadgeColor", Color.Warning);
-                        tabs.AddAttribute(3, "BadgeDot", true);
+                        tabs.AddAttribute(3, "BadgeDot", oDoc.EsRequerido);
                         tabs.AddAttribute(4, "TabContent", (RenderFragment)(tab =>
                         {
                             tab.OpenComponent<MudText>(0);
