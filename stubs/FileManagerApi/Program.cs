@@ -58,7 +58,7 @@ app.MapGet("/{area}/{controller}/GetId/{id:long}", (string area, string controll
 
 app.MapPost("/{area}/{controller}/Save", async (string area, string controller, HttpRequest request) =>
 {
-    var item = (await JsonNode.ParseAsync(request.Body))!.AsObject();
+    var item = await JsonNode.ParseAsync(request.Body) as JsonObject ?? throw new InvalidOperationException("Se esperaba un registro");
     lock (candado)
     {
         var tabla = Tabla(area, controller);
