@@ -50,12 +50,13 @@ public class ExpedienteComponentTests : BunitContext, IAsyncLifetime
     private static async Task<long> ExpedienteConArchivos(long documentoId, params string[] nombres)
     {
         var referencia = NuevaReferencia();
-        var expediente = await new ExpedientesService(Tokens()).SaveAsync(new Expediente { ReferenciaId = referencia, ConfiguracionId = 1 });
-        var documento = await new ExpedientesDocumentosService(Tokens()).SaveAsync(new ExpedienteDocumento { ExpedienteId = expediente.Id, DocumentoId = documentoId });
+        var tokens = Tokens();
+        var expediente = await new ExpedientesService(tokens).SaveAsync(new Expediente { ReferenciaId = referencia, ConfiguracionId = 1 });
+        var documento = await new ExpedientesDocumentosService(tokens).SaveAsync(new ExpedienteDocumento { ExpedienteId = expediente.Id, DocumentoId = documentoId });
         foreach (var nombre in nombres)
         {
-            var archivo = await new ArchivoService(Tokens()).SaveAsync(new Archivo { NombreReal = nombre, MimeType = "application/pdf", Tamanio = 1572864, Contenido = Encoding.UTF8.GetBytes(nombre) });
-            await new ExpedientesArchivosService(Tokens()).SaveAsync(new ExpedienteArchivo { ArchivoId = archivo.Id, ExpedienteDocumentoId = documento.Id });
+            var archivo = await new ArchivoService(tokens).SaveAsync(new Archivo { NombreReal = nombre, MimeType = "application/pdf", Tamanio = 1572864, Contenido = Encoding.UTF8.GetBytes(nombre) });
+            await new ExpedientesArchivosService(tokens).SaveAsync(new ExpedienteArchivo { ArchivoId = archivo.Id, ExpedienteDocumentoId = documento.Id });
         }
         return referencia;
     }

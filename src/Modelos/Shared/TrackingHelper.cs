@@ -6,13 +6,11 @@ namespace Shared.Modelos;
 public static class TrackingHelper
 {
     /// <summary>
-    /// The trail a client starts from, stamped with the time it was made.
+    /// The trail a client starts from.
     /// </summary>
     public static Trail GetTrail(Trail? trail)
     {
-        trail ??= new Trail();
-        trail.Fecha = DateTime.Now;
-        return trail;
+        return trail ?? new Trail();
     }
 
     /// <summary>
