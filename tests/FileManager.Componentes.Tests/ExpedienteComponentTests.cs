@@ -140,7 +140,8 @@ public class ExpedienteComponentTests : BunitContext, IAsyncLifetime
     {
         var cut = Abrir(await ExpedienteConArchivos(2, "recibo.pdf"));
         cut.WaitForAssertion(() => Accion(cut, 1), Espera);
-        cut.WaitForAssertion(() => JSInterop.VerifyInvoke("saveAsFile"), Espera);
+        // The call comes after the last render, so it is waited for by itself.
+        Assert.True(SpinWait.SpinUntil(() => JSInterop.Invocations["saveAsFile"].Count > 0, Espera));
         Assert.Equal(["recibo.pdf", "cmVjaWJvLnBkZg==", "application/pdf"], JSInterop.VerifyInvoke("saveAsFile").Arguments);
     }
 
