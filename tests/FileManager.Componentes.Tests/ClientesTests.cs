@@ -80,6 +80,15 @@ public class ClientesTests
     }
 
     [Fact]
+    public async Task UnClienteNuevoFuncionaAunqueSeHayanCreadoMuchosAntes()
+    {
+        // The component builds seven clients each time it opens, so 30 opens build 210.
+        for (var i = 0; i < 210; i++)
+            new DocumentosServices(_tokens);
+        Assert.NotEmpty(await new DocumentosServices(_tokens).GetDocumentos());
+    }
+
+    [Fact]
     public async Task SinTokenLaPeticionVaSinAutorizacionYElFalloLlevaElCuerpo()
     {
         var error = await Assert.ThrowsAsync<Exception>(() => new DocumentosServices(new TokenService()).GetDocumentos());

@@ -2,6 +2,7 @@ using System.Text;
 using Bunit;
 using FileManager.Componentes.Pages.App.Catalogos.Expedientes;
 using FileManager.Componentes.Services.FileManager;
+using FileManager.Modelos.Catalogos;
 using FileManager.Modelos.Expedientes;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
@@ -83,6 +84,24 @@ public class ExpedienteComponentTests : BunitContext, IAsyncLifetime
     }
 
     [Fact]
+    public async Task AbrirDejaFueraLosTiposQueElCatalogoNoTiene()
+    {
+        var tokens = Tokens();
+        var configuracion = await new ConfiguracionesService(tokens).SaveAsync(new Configuracion());
+        foreach (var documentoId in new long[] { 999, 2 })
+            await new ConfiguracionDocumentosService(tokens).SaveAsync(new ConfiguracionDocumento { ConfiguracionId = configuracion.Id, DocumentoId = documentoId });
+        var referencia = NuevaReferencia();
+        var creado = Abrir(referencia, configuracion.Id);
+        creado.WaitForAssertion(() => Assert.Equal(2, Assert.Single(creado.Instance.elementExpediente.ExpedienteDocumentos).DocumentoId), Espera);
+
+        var expediente = await new ExpedientesService(tokens).GetExpedienteByRefConfig(referencia, configuracion.Id);
+        await new ExpedientesDocumentosService(tokens).SaveAsync(new ExpedienteDocumento { ExpedienteId = expediente.Id, DocumentoId = 999 });
+        var encontrado = Abrir(referencia, configuracion.Id);
+        encontrado.WaitForAssertion(() => Assert.Equal(2, encontrado.Instance.elementExpediente.ExpedienteDocumentos.Count), Espera);
+        Assert.Equal(["Comprobante de domicilio"], encontrado.FindAll(".mud-tab").Select(x => x.TextContent.Trim()));
+    }
+
+    [Fact]
     public void CargarGuardaLosArchivosPermitidosYRechazaLosDemas()
     {
         var cut = Abrir(NuevaReferencia());
@@ -93,6 +112,8 @@ public class ExpedienteComponentTests : BunitContext, IAsyncLifetime
         Boton("Limpiar");
         _dialogos.WaitForAssertion(() => Assert.Empty(_dialogos.FindAll(".mud-chip")));
 
+        // A new selection takes the place of the one before it.
+        _dialogos.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("tres", "tres.pdf"));
         _dialogos.FindComponent<InputFile>().UploadFiles(
             InputFileContent.CreateFromText("uno", "uno.pdf", contentType: "application/pdf"),
             InputFileContent.CreateFromText("dos", "dos.PDF", contentType: "application/pdf"),

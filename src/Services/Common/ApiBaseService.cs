@@ -28,8 +28,8 @@ public class ApiBaseService
 
         var builder = new ConfigurationBuilder()
             .SetBasePath(AppContext.BaseDirectory)
-            .AddJsonFile("appsettings.json", optional: true, reloadOnChange: true)
-            .AddJsonFile($"appsettings.{enviromentName}.json", optional: true, reloadOnChange: true)
+            .AddJsonFile("appsettings.json", optional: true, reloadOnChange: false)
+            .AddJsonFile($"appsettings.{enviromentName}.json", optional: true, reloadOnChange: false)
             .AddEnvironmentVariables();
 
         _configuration = builder.Build();

@@ -146,8 +146,8 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                 {
                     // Each configured type is looked up in the catalogue loaded by GetAllItems, so
                     // that catalogue must be filled before this runs; a DocumentoId with no match
-                    // adds a null entry.
-                    documentosFiltro.Add(documentos.Find(y => (y.Id == x.DocumentoId)));
+                    // adds nothing.
+                    documentosFiltro.AddRange(documentos.Where(y => (y.Id == x.DocumentoId)));
                 });
             StateHasChanged();
         }
@@ -195,10 +195,11 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                     documentosFiltro = new List<Documento>();
                     // Tabs come from the document types already linked to the stored case file,
                     // not from the configuration, so each tab has an ExpedienteDocumento that the
-                    // upload button and the file table can find.
+                    // upload button and the file table can find; a type missing from the
+                    // catalogue gets no tab.
                     foreach (var oDoc in elementExpediente.ExpedienteDocumentos)
                     {
-                        documentosFiltro.Add(documentos.Find(y => (y.Id == oDoc.DocumentoId)));
+                        documentosFiltro.AddRange(documentos.Where(y => (y.Id == oDoc.DocumentoId)));
                     }
                 }
                 else
@@ -250,12 +251,12 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
             {
                 try
                 {
-                    // The link is removed before the stored file, and the success message depends
-                    // only on the Id returned by the link delete.
+                    // The link is removed before the stored file, and the stored file only when
+                    // the link delete returns its Id, as does the success message.
                     var respExpedienteArchivo = await ExpedientesArchivosService.DeleteAsync(oFile.Id);
-                    await ArchivosService.DeleteAsync(oFile.ArchivoId);
                     if (respExpedienteArchivo.Id > 0)
                     {
+                        await ArchivosService.DeleteAsync(oFile.ArchivoId);
                         Snackbar.Add($"Registro eliminado correctamente", Severity.Success, config =>
                         {
                             config.ShowCloseIcon = true;

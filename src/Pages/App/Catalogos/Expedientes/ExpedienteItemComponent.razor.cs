@@ -55,18 +55,21 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
             tokenService.SetToken(sToken);
 
             ArchivoService = new ArchivoService(tokenService, Componentes.Models.EnumAPI.FileManager);
-            // Joins the MIME types of the document's valid formats with commas. The string feeds
-            // both the input's Accept filter and EsFormatoPermitido.
+            // Joins the MimeType values of the document's valid formats, which hold extensions such
+            // as ".pdf", with commas. The string feeds both the input's Accept filter and
+            // EsFormatoPermitido.
             sFormatos = string.Join(',', oDoc.DocumentoFormatosValidos.Select(x => x.DocumentoFormato.MimeType));
 
         }
         /// <summary>
-        /// Names that pass the format check are added to fileNames, and rejected ones get an error
-        /// snackbar. Only names in fileNames are uploaded later.
+        /// A new selection takes the place of the one before it: names that pass the format check
+        /// are added to the emptied fileNames, and rejected ones get an error snackbar. Only names
+        /// in fileNames are uploaded later.
         /// </summary>
         private void OnInputFileChanged(InputFileChangeEventArgs e)
         {
             ClearDragClass();
+            fileNames.Clear();
             // GetMultipleFiles throws if the selection holds more than 10 files.
             filesUploadd = e.GetMultipleFiles(10);
             foreach (var file in filesUploadd)
@@ -141,7 +144,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                     // The whole file is held in memory. buf is sized from the reported file.Size
                     // and filled in 10 KB chunks.
                     var buf = new byte[file.Size];
-                    Stream readStream = file.OpenReadStream(maxFileSize);
+                    using Stream readStream = file.OpenReadStream(maxFileSize);
 
                     while ((numBytesRead = await readStream.ReadAsync(buffer)) != 0)
                     {
