@@ -37,7 +37,7 @@ public class ClientesTests
         var configuracionDocumentos = new ConfiguracionDocumentosService(_tokens);
         var configuracionDocumento = await configuracionDocumentos.SaveAsync(new ConfiguracionDocumento { ConfiguracionId = configuracion.Id, DocumentoId = 1 });
         Assert.Equal(configuracionDocumento.Id, Assert.Single(await configuracionDocumentos.GetListByConfiguracionId(configuracion.Id)).Id);
-        await Consultar(configuracionDocumento, x => x.Id, configuracionDocumentos.GetDocumentos, configuracionDocumentos.GetDocumentosConfiguracionDoById, configuracionDocumentos.DeleteAsync);
+        await Consultar(configuracionDocumento, x => x.Id, configuracionDocumentos.GetDocumentos, configuracionDocumentos.GetConfiguracionDocumentoById, configuracionDocumentos.DeleteAsync);
         await Consultar(configuracion, x => x.Id, configuraciones.GetConfiguraciones, configuraciones.GetConfiguracionById, configuraciones.DeleteAsync);
     }
 

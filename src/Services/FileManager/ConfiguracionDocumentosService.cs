@@ -32,7 +32,7 @@ public class ConfiguracionDocumentosService : ApiBaseService, IConfiguracionDocu
         return await GetAsync<List<ConfiguracionDocumento>>("GetAll");
     }
 
-    public async Task<ConfiguracionDocumento> GetDocumentosConfiguracionDoById(long id)
+    public async Task<ConfiguracionDocumento> GetConfiguracionDocumentoById(long id)
     {
         return await GetAsync<ConfiguracionDocumento>($"GetId/{id}");
     }

@@ -11,7 +11,7 @@ namespace FileManager.Componentes.Services.FileManager
     {
         Task<ConfiguracionDocumento> SaveAsync(ConfiguracionDocumento item);
         Task<List<ConfiguracionDocumento>> GetListByConfiguracionId(long id);
-        Task<ConfiguracionDocumento> GetDocumentosConfiguracionDoById(long id);
+        Task<ConfiguracionDocumento> GetConfiguracionDocumentoById(long id);
         Task<List<ConfiguracionDocumento>> GetDocumentos();
         Task<ConfiguracionDocumento> DeleteAsync(long id);
     }
