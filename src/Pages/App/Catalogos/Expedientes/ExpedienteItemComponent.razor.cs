@@ -33,7 +33,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
 
         private string sFormatos = "";
 
-        private IReadOnlyList<IBrowserFile>? filesUploadd;
+        private IReadOnlyList<IBrowserFile>? filesUpload;
         private string DragClass = DefaultDragClass;
         private List<string> fileNames = new List<string>();
         /// <summary>
@@ -71,8 +71,8 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
             ClearDragClass();
             fileNames.Clear();
             // GetMultipleFiles throws if the selection holds more than 10 files.
-            filesUploadd = e.GetMultipleFiles(10);
-            foreach (var file in filesUploadd)
+            filesUpload = e.GetMultipleFiles(10);
+            foreach (var file in filesUpload)
             {
                 if (EsFormatoPermitido(file.Name))
                 {
@@ -108,7 +108,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
         }
 
         /// <summary>
-        /// Empties the chip list, which disables both buttons. filesUploadd is left as is.
+        /// Empties the chip list, which disables both buttons. filesUpload is left as is.
         /// </summary>
         private async Task Clear()
         {
@@ -131,7 +131,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                 const int FileChunkSize = 1024 * 10; // We choose a chunk size of 10kb, this is for tuning
                 byte[] buffer = new byte[FileChunkSize];
 
-                foreach (var file in filesUploadd!)
+                foreach (var file in filesUpload!)
                 {
                     // Skips files that failed the format check in OnInputFileChanged.
                     if (!fileNames.Contains(file.Name))
