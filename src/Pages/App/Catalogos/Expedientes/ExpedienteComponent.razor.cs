@@ -363,7 +363,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                 builder.AddAttribute(5, "ApplyEffectsToContainer", true);
                 builder.AddAttribute(6, "Elevation", 4);
                 builder.AddAttribute(7, "AlwaysShowScrollButtons", true);
-                builder.AddAttribute(8, "MaxHeight", (int?)500);
+                builder.AddAttribute(8, "MaxHeight", 500);
                 builder.AddAttribute(9, "ChildContent", (RenderFragment)(tabs =>
                 {
                     // Tabs are ordered by document name, whatever order the configuration or the
@@ -373,7 +373,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                         tabs.OpenComponent<MudTabPanel>(0);
                         // Required document types show a warning dot on their tab; MudBlazor 7
                         // shows a dot whenever BadgeDot is set, so only required types set it.
-                        tabs.AddAttribute(1, "BadgeData", (object?)(oDoc.EsRequerido ? "!" : null));
+                        tabs.AddAttribute(1, "BadgeData", oDoc.EsRequerido ? "!" : null);
                         tabs.AddAttribute(2, "BadgeColor", Color.Warning);
                         tabs.AddAttribute(3, "BadgeDot", oDoc.EsRequerido);
                         tabs.AddAttribute(4, "TabContent", (RenderFragment)(tab =>
@@ -393,7 +393,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
 
         private ExpedienteDocumento? BuscarExpedienteDocumento(Documento oDoc)
         {
-            return elementExpediente.ExpedienteDocumentos.ToList().Find(x => x.DocumentoId == oDoc.Id);
+            return elementExpediente.ExpedienteDocumentos.Find(x => x.DocumentoId == oDoc.Id);
         }
 
         private RenderFragment RenderDocumento(Documento oDoc) => container =>
@@ -503,7 +503,7 @@ namespace FileManager.Componentes.Pages.App.Catalogos.Expedientes
                 row.AddAttribute(11, "ChildContent", (RenderFragment)(td =>
                 {
                     AddAccion(td, 0, "Pre Visualizar", Color.Primary, IconoPrevisualizar,
-                        EventCallback.Factory.Create<MouseEventArgs>(this, () => Previsualizar(context, oDoc.DocumentoFormatosValidos.ToList())));
+                        EventCallback.Factory.Create<MouseEventArgs>(this, () => Previsualizar(context, oDoc.DocumentoFormatosValidos)));
                     AddAccion(td, 1, "Descargar Archivo", Color.Success, IconoDescargar,
                         EventCallback.Factory.Create<MouseEventArgs>(this, () => DownloadFile(context)));
                     AddAccion(td, 2, "Eliminar Archivo", Color.Error, IconoEliminar,
